@@ -42,7 +42,7 @@ public class Ghost: Enemy
             Unit neighborUnit = neighbor.GetUnit();
             if(neighborUnit is Enemy)
             {
-                neighborUnit.Destroy();
+                ((Enemy)neighborUnit).Destroy();
             }
         }
 
