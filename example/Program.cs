@@ -15,8 +15,17 @@ public static class Program
         {
             string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             int row = 0, column = 0;
-            bool done = words.Length == 3 && words[0].ToLower() == "click" && int.TryParse(words[1], out row)
-                && int.TryParse(words[2], out column) ? host.Click(row, column) : words.Length > 0 && host.Press(line.Trim());
+            bool done = true;
+            try
+            {
+                done = words.Length == 3 && words[0].ToLower() == "click" && int.TryParse(words[1], out row)
+                    && int.TryParse(words[2], out column) ? host.Click(row, column) : words.Length > 0 && host.Press(line.Trim());
+            }
+            catch (Exception e)
+            {
+                // as in Unity, a script's exception is logged and the game goes on
+                Debug.LogError(e.InnerException ?? e);
+            }
             if (!done)
             {
                 Console.WriteLine("can't do that now; buttons: " + string.Join(", ", host.ButtonLabels())
