@@ -38,8 +38,8 @@ public class Nitori : Player
 
     /// <summary>
     /// The W arm clears first. Then graze targets are collected. While E is active, these are every
-    /// neighbour of each bomb and of Nitori. Otherwise, for Nitori, only an enemy directly ahead in
-    /// the momentum direction.
+    /// neighbour of each bomb and of Nitori. Otherwise, for Nitori and each bomb, only an enemy
+    /// directly ahead in its own momentum direction.
     /// </summary>
     public override void PreEndTurn()
     {
@@ -56,7 +56,7 @@ public class Nitori : Player
             }
             else if (((Bomb)space.GetUnit()).GetMomentum() != null)
             {
-                Space tar = space.Next(momentum);
+                Space tar = space.Next(((Bomb)space.GetUnit()).GetMomentum());
                 if (tar != null && tar.GetUnit() is Enemy)
                 {
                     targets.Add(tar);

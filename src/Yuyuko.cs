@@ -50,6 +50,7 @@ public class Yuyuko : Player
                     {
                         lines[i].SetUnit(new Ghost(lines[i],this,new System.Random()));
                         lines[i].Destroy();
+                        break;
                     }
                 }
             }
@@ -87,13 +88,13 @@ public class Yuyuko : Player
     }
     public override bool E(int row = -1, int column = -1)
     {
-        AddCooldown("E");
         if (gameController.GetSpace(row, column).GetUnit() != null &&
             gameController.GetSpace(row, column).GetUnit() is Enemy &&
             gameController.Distance(space.GetPosition(), new Vector2(row, column)) == 1)
         {
             // The bullet is cleared before moving so the destination cell is empty. Momentum is
             // set to the move direction before Move runs.
+            AddCooldown("E");
             gameController.GetSpace(row, column).Destroy();
             string direction = PositionToDirection(new Vector2(row, column));
             momentum = direction;

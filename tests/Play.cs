@@ -39,7 +39,8 @@ public static class Play
     }
 
     /// <summary>
-    /// Takes every enemy off the board, then puts a bullet on each cell given as row, column.
+    /// Takes every bullet and ghost off the board, then puts a bullet on each cell given as row,
+    /// column.
     /// </summary>
     public static GameController Board(params int[] bullets)
     {
@@ -48,7 +49,7 @@ public static class Play
         {
             for (int j = 0; j < 7; j++)
             {
-                if (game.GetSpace(i, j).GetUnit() is Enemy)
+                if (game.GetSpace(i, j).GetUnit() is Danmaku || game.GetSpace(i, j).GetUnit() is Ghost)
                 {
                     game.GetSpace(i, j).SetUnit(null);
                 }
@@ -59,6 +60,12 @@ public static class Play
             new Danmaku(game.GetSpace(bullets[i], bullets[i + 1]), game.player);
         }
         return game;
+    }
+
+    public static Ghost Ghost(int row, int column)
+    {
+        GameController game = Controller();
+        return new Ghost(game.GetSpace(row, column), game.player, new System.Random());
     }
 
     public static List<T> Units<T>() where T : Unit
