@@ -37,8 +37,8 @@ public class Nitori : Player
     }
 
     /// <summary>
-    /// The W arm clears first. Then graze targets are collected. While E is active, these are every
-    /// neighbour of each bomb and of Nitori. Otherwise, for Nitori and each bomb, only an enemy
+    /// The W arm clears first. Then graze targets are collected. While E is active, these are the
+    /// enemies next to each bomb and to Nitori. Otherwise, for Nitori and each bomb, only an enemy
     /// directly ahead in its own momentum direction.
     /// </summary>
     public override void PreEndTurn()
@@ -51,7 +51,7 @@ public class Nitori : Player
             {
                 foreach (Space neighbor in space.GetNeighbors())
                 {
-                    targets.Add(neighbor);
+                    if (neighbor.GetUnit() is Enemy) targets.Add(neighbor);
                 }
             }
             else if (((Bomb)space.GetUnit()).GetMomentum() != null)
@@ -67,7 +67,7 @@ public class Nitori : Player
         {
             foreach (Space neighbor in space.GetNeighbors())
             {
-                targets.Add(neighbor);
+                if (neighbor.GetUnit() is Enemy) targets.Add(neighbor);
             }
         }
         else if (momentum != null)

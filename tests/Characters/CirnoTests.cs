@@ -28,6 +28,7 @@ public class CirnoTests
             cleared = game.player.bullets - cleared;
             Play.Board();
             host.Press("EndTurn");
+            Play.Board();
             host.Press("EndTurn");
         }
         // the third use has three targets, one of which may be Cirno's own cell

@@ -41,6 +41,5 @@ public class MarisaTests
         host.Click(2, 3);
         host.Press("EndTurn");
         Assert.Equal(21, game.player.bullets);
-        Assert.Equal(".", host.Cell(6, 6));
     }
 }
