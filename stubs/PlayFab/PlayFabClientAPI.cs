@@ -66,7 +66,7 @@ namespace PlayFab
             Account account = null;
             foreach (Account a in accountsByCustomId.Values)
             {
-                if (a.playFabId == (request.PlayFabId ?? current?.playFabId))
+                if (a.playFabId == request.PlayFabId)
                 {
                     account = a;
                 }
