@@ -53,7 +53,6 @@ public class Orin : Player
         }
         if (emptyNeighbors.Count > 0)
         {
-            System.Random rng = new System.Random();
             new Zaphie_(emptyNeighbors[rng.Next(emptyNeighbors.Count)]);
         }
     }

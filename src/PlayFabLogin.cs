@@ -64,8 +64,8 @@ public class PlayFabLogin : MonoBehaviour
         PlayFabClientAPI.GetAccountInfo(request, result => {
             displayName = result.AccountInfo.TitleInfo.DisplayName;
             Debug.Log(displayName);
-            // An account without a display name gets a random one. The menu opens only after that
-            // name is set.
+            // An account without a display name gets a random one. The menu opens once that name
+            // is set, or once a request fails.
             if (string.IsNullOrEmpty(displayName))
             {
                 GenerateDisplayName();
@@ -77,6 +77,7 @@ public class PlayFabLogin : MonoBehaviour
             }
         }, error => {
             Debug.Log("Get display name failed.");
+            grandController.openMenuPermit = true;
         });
     }
 
@@ -95,6 +96,7 @@ public class PlayFabLogin : MonoBehaviour
         }, error => {
             Debug.Log("Got error setting user name");
             Debug.Log(error.GenerateErrorReport());
+            grandController.openMenuPermit = true;
         }, null);
     }
 

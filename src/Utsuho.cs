@@ -354,8 +354,7 @@ public class Utsuho : Player
             {
                 if (s.GetUnit() is Player)
                 {
-                    // This second ring only marks the sun for explosion when it touches a player.
-                    // It does not set hit the way the first ring does.
+                    hit = true;
                     EStage = 2;
                 }
                 else

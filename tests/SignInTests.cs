@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using PlayFab;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,24 @@ public class SignInTests
         Assert.Equal(1, host.scene);
         Assert.Equal(customId, PlayerPrefs.GetString("CustomID"));
         Assert.Equal(displayName, GameObject.Find("PlayFabLogin").GetComponent<PlayFabLogin>().displayName);
+    }
+
+    [Fact]
+    public void TheMenuOpensWhenTheAccountInfoOrTheNewNameFailsAfterLogin()
+    {
+        foreach (string call in new[] { "GetAccountInfo", "UpdateUserTitleDisplayName" })
+        {
+            PlayFabClientAPI.droppedCall = call;
+            try
+            {
+                Assert.Equal(1, Play.Start().scene);
+            }
+            finally
+            {
+                PlayFabClientAPI.droppedCall = null;
+            }
+            Assert.True(GameObject.Find("PlayFabLogin").GetComponent<PlayFabLogin>().online);
+        }
     }
 
     [Fact]

@@ -38,6 +38,17 @@ namespace PlayFab
 
         private static Dictionary<string, Account> accountsByCustomId = new Dictionary<string, Account>();
         private static Account current;
+        // A call named here fails as it would over a dropped connection; only a test sets it.
+        public static string droppedCall;
+
+        private static bool Dropped(string call, Action<PlayFabError> errorCallback)
+        {
+            if (droppedCall == call)
+            {
+                errorCallback(new PlayFabError { ErrorMessage = "Could not connect to the service" });
+            }
+            return droppedCall == call;
+        }
 
         public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback,
             Action<PlayFabError> errorCallback, object customData = null)
@@ -63,6 +74,10 @@ namespace PlayFab
         public static void GetAccountInfo(GetAccountInfoRequest request, Action<GetAccountInfoResult> resultCallback,
             Action<PlayFabError> errorCallback, object customData = null)
         {
+            if (Dropped("GetAccountInfo", errorCallback))
+            {
+                return;
+            }
             Account account = null;
             foreach (Account a in accountsByCustomId.Values)
             {
@@ -85,6 +100,10 @@ namespace PlayFab
         public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request,
             Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
         {
+            if (Dropped("UpdateUserTitleDisplayName", errorCallback))
+            {
+                return;
+            }
             if (current == null)
             {
                 errorCallback(new PlayFabError { ErrorMessage = "Must be logged in to call this method" });

@@ -68,4 +68,27 @@ public class UtsuhoTests
         Assert.Empty(Play.Units<SunFragment>());
         Assert.Equal(2, game.player.bullets);
     }
+
+    [Fact]
+    public void TheUpgradedSunHitsUtsuhoWhenOnlyItsSecondNewRingReachesHer()
+    {
+        Host host = Play.Game("Utsuho");
+        GameController game = Play.Board();
+        for (int i = 0; i < 4; i++)
+        {
+            host.Press("Q");
+            host.Click(2, 3);
+            Play.Board();
+            host.Press("EndTurn");
+        }
+        host.Press("E");
+        host.Click(3, 1);
+        Play.Board();
+        host.Press("EndTurn");
+        Play.Board();
+        host.Press("E");
+        Assert.Equal("sun_fragment", host.Cell(3, 2));
+        host.Press("EndTurn");
+        Assert.Equal(2, game.player.GetHealth());
+    }
 }
